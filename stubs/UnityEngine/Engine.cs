@@ -35,6 +35,7 @@ namespace UnityEngine {
             }
         }
 
+        // Start once before a behaviour's first Update; Update and LateUpdate only after it.
         static void Each(string message) {
             foreach (MonoBehaviour m in All<MonoBehaviour>()) {
                 if (!m.enabled || (message == "Start") == m.started)
