@@ -25,7 +25,7 @@ public class HeightFogDensityMod : MonoBehaviour {
 	    if (curHeight < fogStartHeight) {
             // p is 0 at fogStartHeight and 1 at fogMaxThicknessHeight; with the defaults, y = -5.5
             // gives p = 0.5.
-            float p = (fogStartHeight - curHeight) / (fogStartHeight - fogMaxThicknessHeight);
+            float p = Mathf.Clamp01((fogStartHeight - curHeight) / (fogStartHeight - fogMaxThicknessHeight));
             currentCamBgColor = Color.Lerp(camBgStartColor, fogColor, p);
             UpdateCamerasBgColor(currentCamBgColor);
             // Squaring makes fog thicken slowly at first, and density never drops below the

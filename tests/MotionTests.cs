@@ -66,6 +66,9 @@ public class MotionTests : LevelTest {
         Assert.Equal(0.25f, RenderSettings.fogDensity, 4);
         Assert.Equal(0.5f, cam.backgroundColor.g, 4);
         Assert.True(RenderSettings.fogColor == cam.backgroundColor);
+        player.transform.position = new Vector3(0, -30, 0);
+        Run(1);
+        Assert.Equal(1f, RenderSettings.fogDensity);
         player.transform.position = new Vector3(0, -2, 0);
         Run(1);
         Assert.Equal(0.1f, RenderSettings.fogDensity);

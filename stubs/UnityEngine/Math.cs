@@ -84,5 +84,6 @@ namespace UnityEngine {
 
     public static class Mathf {
         public static float Max(float a, float b) => Math.Max(a, b);
+        public static float Clamp01(float v) => Math.Clamp(v, 0, 1);
     }
 }
